@@ -1,0 +1,6 @@
+using System.IO.Compression;
+using System.Security.AccessControl;
+
+namespace UpdateServer
+{
+}

@@ -1,0 +1,94 @@
+namespace UpdateServer
+{
+    public class URLItem : FSEntry
+    {
+        public URLItem(string url)
+        {
+            AbsolutePath = url;
+            forcedRelativePath = url;
+        }
+        public override string ToString()
+        {
+            return "URL > " + AbsolutePath;
+        }
+        public override byte[] Hash
+        {
+            get
+            {
+                return null;
+            }
+        }
+        public override string Name
+        {
+            get
+            {
+                return AbsolutePath;
+            }
+            set
+            {
+                AbsolutePath = value;
+            }
+        }
+        public override long getSize()
+        {
+            return 0;
+        }
+
+        public override string MD5
+        {
+            get
+            {
+                return "URL";
+            }
+            set
+            {
+
+            }
+        }
+    }
+    public class FileItem : FSEntry
+    {
+        long _size_ = -1;
+
+        public FileItem(string file)
+        {
+            AbsolutePath = file;
+        }
+        public FileItem(string file, string forcedRelativePath)
+        {
+            this.AbsolutePath = file;
+            this.forcedRelativePath = forcedRelativePath;
+        }
+        public override string ToString()
+        {
+            return "File > " + Name + " " + MD5;
+        }
+        public override byte[] Hash
+        {
+            get
+            {
+                if (hash_ != null)
+                    return hash_;
+                else
+                    return hash_ = CommonFunctions.ComputeFileHash(AbsolutePath);
+            }
+        }
+        public override string Name
+        {
+            get
+            {
+                return System.IO.Path.GetFileName(AbsolutePath);
+            }
+            set
+            {
+                System.IO.File.Move(AbsolutePath, System.IO.Path.Combine(this.Parent.AbsolutePath, value));
+            }
+        }
+        public override long getSize()
+        {
+            if (_size_ == -1)
+                _size_ = new System.IO.FileInfo(AbsolutePath).Length;
+            return _size_;
+        }
+    }
+}

@@ -91,4 +91,49 @@ namespace UpdateServer
             return _size_;
         }
     }
+    public class DirectoryItem : FSEntry
+    {
+        public DirectoryItem(string absolutePath, string forcedRelativePath)
+        {
+            this.AbsolutePath = absolutePath;
+            this.forcedRelativePath = forcedRelativePath;
+        }
+        public override string ToString()
+        {
+            return "Directory > " + Name;
+        }
+        /// <summary>
+        /// A folder has no hash of its own.
+        /// </summary>
+        public override byte[] Hash
+        {
+            get
+            {
+                return null;
+            }
+        }
+        public override string Name
+        {
+            get
+            {
+                return System.IO.Path.GetFileName(AbsolutePath.TrimEnd(System.IO.Path.DirectorySeparatorChar, System.IO.Path.AltDirectorySeparatorChar));
+            }
+            set
+            {
+                System.IO.Directory.Move(AbsolutePath, System.IO.Path.Combine(System.IO.Path.GetDirectoryName(AbsolutePath.TrimEnd(System.IO.Path.DirectorySeparatorChar, System.IO.Path.AltDirectorySeparatorChar)), value));
+            }
+        }
+        /// <summary>
+        /// The size of the files under it; 0 when the folder is not there.
+        /// </summary>
+        public override long getSize()
+        {
+            if (!System.IO.Directory.Exists(AbsolutePath))
+                return 0;
+            long size = 0;
+            foreach (var f in System.IO.Directory.GetFiles(AbsolutePath, "*", System.IO.SearchOption.AllDirectories))
+                size += new System.IO.FileInfo(f).Length;
+            return size;
+        }
+    }
 }

@@ -337,7 +337,7 @@ namespace UpdateServer
                     File.AppendAllText(sw, Args.About + " = " + InputArgs[Args.About] + "\r\n");
                     File.AppendAllText(sw, Args.Company + " = " + InputArgs[Args.Company] + "\r\n");
                     File.AppendAllText(sw, Args.CurrentVersion + " = " + CommonFunctions.getParamFromSummary(fil["update script"], "version", "--") + "\r\n");
-                    File.AppendAllText(sw, Args.WhatsNew + " = " + CommonFunctions.getParamFromSummary(fil["update script"], "What's New", "--") + "\r\n");
+                    File.AppendAllText(sw, Args.WhatsNew + " = " + CommonFunctions.getParamFromSummary(fil["update script"], Args.WhatsNew, "--") + "\r\n");
                     File.AppendAllText(sw, Args.PublishedOn + " = " + CommonFunctions.getParamFromSummary(fil["update script"], "Published on", "--") + "\r\n");
                     File.AppendAllText(sw, Args.LastUpdated + " = " + CommonFunctions.getParamFromSummary(fil["update script"], "Published on", "--") + "\r\n");
 

@@ -300,7 +300,7 @@ namespace UpdateServer
                         //Trigger the OnDetailsUpdated action
                         OnDetailsUpdated?.Invoke(this, new EventArgs());
                     });
-                    if (projectRoot[1] == ':')//If the path is local, We don't need delegate garbage
+                    if (Path.IsPathRooted(projectRoot))//If the path is local, We don't need delegate garbage
                     {
                         c.Invoke();
                         AllReady.Set();

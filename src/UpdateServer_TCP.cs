@@ -41,7 +41,15 @@ namespace UpdateServer
                 serverSocket.BeginAccept(result =>
                 {
                     streamClientMre.Set();
-                    Socket clientSocket = ((Socket)result.AsyncState).EndAccept(result);
+                    Socket clientSocket;
+                    try
+                    {
+                        clientSocket = ((Socket)result.AsyncState).EndAccept(result);
+                    }
+                    catch (ObjectDisposedException)
+                    {
+                        return; // the server has ended and closed its socket
+                    }
                     NetworkStream stream = new NetworkStream(clientSocket);
                     stream.ReadTimeout = 100;
 
@@ -85,7 +93,11 @@ namespace UpdateServer
                 while (!streamClientMre.WaitOne(30))
                 {
                     if (ExitRequest)
+                    {
+                        // Frees the port for the next server, as in "thread" mode.
+                        serverSocket.Close();
                         return;
+                    }
                     Application.DoEvents();
                 }
             }

@@ -165,9 +165,6 @@ namespace UpdateServer
 
             wizardSteps.Add(installationCompleteStep);
 
-            // Only the current step is hosted in the panel. Navigation swaps the others in.
-            wizardContainerP.Controls.Add(wizardSteps[0]);
-
             foreach (WizardStep step in wizardSteps)
             {
                 step.InputArgs = this.InputArgs;
@@ -190,6 +187,10 @@ namespace UpdateServer
 
                 step.Dock = DockStyle.Fill;
             }
+
+            // Only the current step is hosted in the panel. Navigation swaps the others in. It is
+            // added once the handlers above are in place, as it starts its work when added.
+            wizardContainerP.Controls.Add(wizardSteps[0]);
 
             currentStep = wizardSteps[0];
             nextStep = wizardSteps[1];

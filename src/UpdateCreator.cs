@@ -205,11 +205,12 @@ namespace UpdateServer
                     Args.Company + " = " + oneLine(companyTB.Text),
                     Args.About + " = " + oneLine(aboutTB.Text),
                     Args.AppID + " = " + oneLine(appIdTB.Text),
-                    Args.DefaultExe + " = " + oneLine(defaultExeTB.Text),
+                    // Without a Default Exe, a click on the installed package's picture shows its folder.
+                    defaultExeTB.Text.Trim() == "" ? null : Args.DefaultExe + " = " + oneLine(defaultExeTB.Text),
                     Args.CurrentVersion + " = " + version,
                     Args.LastUpdated + " = " + date,
                     Args.WhatsNew + " = " + oneLine(releaseNotes),
-                }) + "\r\n");
+                }.Where(line => line != null)) + "\r\n");
             }
             catch
             {

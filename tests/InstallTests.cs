@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -16,9 +17,6 @@ namespace PackageManager.Tests
 
         public InstallTests()
         {
-            project.Write("a.txt", "alpha");
-            project.Write(Path.Combine("sub", "b.txt"), "beta");
-            project.Publish("first");
             project.Write("a.txt", "alpha 2");
             File.Delete(Path.Combine(project.Root, "sub", "b.txt"));
             project.Write("c.txt", "gamma");
@@ -91,6 +89,36 @@ namespace PackageManager.Tests
                 Assert.Equal(project.InstallRoot, key.GetValue("Path"));
         }
 
+        [Fact]
+        public void AnAppIconThatIsNeverShownGetsItsDetails()
+        {
+            var app = new AppIcon(project.Root, "process");
+            TestProject.WaitFor(() => app.latestVersion > 0, "the package details");
+            Assert.Equal(2, app.latestVersion);
+            Assert.Equal("Demo", app.Title);
+            Assert.Equal(project.AppID, app.AppID);
+        }
+
+        [Fact]
+        public void UninstallModeRemovesTheKeyTheShortcutsAndTheFolder()
+        {
+            RunServer(0, 2);
+            var shortcut = Path.Combine(Path.GetTempPath(), "pm-shortcut-" + Guid.NewGuid() + ".lnk");
+            File.WriteAllText(shortcut, "");
+            File.WriteAllText(Path.Combine(project.InstallRoot, "PackageUpdates", "Shortcuts.txt"), shortcut + "\r\n");
+
+            var psi = new ProcessStartInfo("mono", string.Format("\"{0}\" mode uninstall appid \"{1}\" adminmode false isntallationroot \"{2}\"",
+                typeof(UpdateCreator).Assembly.Location, project.AppID, project.InstallRoot));
+            psi.UseShellExecute = false;
+            psi.EnvironmentVariables["PATH"] = TestProject.Stubs + ":" + Environment.GetEnvironmentVariable("PATH");
+            using (var uninstaller = Process.Start(psi))
+                Assert.True(uninstaller.WaitForExit(60000));
+
+            Assert.False(File.Exists(shortcut));
+            TestProject.WaitFor(() => !Directory.Exists(project.InstallRoot), "the folder to go");
+            Assert.DoesNotContain(project.AppID, Registry.CurrentUser.OpenSubKey(@"Software\RENROTOR UpdateServer").GetSubKeyNames());
+        }
+
         /// <summary>
         /// An install wizard for the project, shown on its own UI thread.
         /// </summary>
@@ -105,7 +133,8 @@ namespace PackageManager.Tests
                 ui = new Thread(() =>
                 {
                     var app = new AppIcon(projectRoot, "thread");
-                    TestProject.WaitFor(() => app.latestVersion > 0 && app.InstallationType != Nouns.Unknown, "the package details");
+                    // The card is enabled again when its details are all set.
+                    TestProject.WaitFor(() => app.Enabled && app.latestVersion > 0, "the package details");
                     if (installationType != null)
                     {
                         app.curVersion = 0;

@@ -19,14 +19,32 @@ namespace PackageManager.Tests
     /// </summary>
     public class TestProject : IDisposable
     {
-        public readonly string Root = Path.Combine(Path.GetTempPath(), "pm-project-" + Guid.NewGuid());
+        public readonly string Root;
         public readonly string InstallRoot = Path.Combine(Path.GetTempPath(), "pm-install-" + Guid.NewGuid());
 
-        public TestProject()
+        public TestProject(string title = "Demo", string parentFolder = null)
         {
+            Root = Path.Combine(parentFolder ?? Path.GetTempPath(), "pm-project-" + Guid.NewGuid());
             Directory.CreateDirectory(Path.Combine(Root, "sub"));
             Directory.CreateDirectory(Path.Combine(Root, "PackageUpdates"));
-            File.WriteAllText(Path.Combine(Root, "PackageUpdates", "Summary.txt"), "Application Title = Demo\r\nCompany = Acme\r\n");
+            File.WriteAllText(Path.Combine(Root, "PackageUpdates", "Summary.txt"), "Application Title = " + title + "\r\nCompany = Acme\r\n");
+            Write("a.txt", "alpha");
+            Write(Path.Combine("sub", "b.txt"), "beta");
+            Publish("first");
+        }
+
+        /// <summary>
+        /// This checkout's folder of stand-ins.
+        /// </summary>
+        public static string Stubs
+        {
+            get
+            {
+                var dir = AppDomain.CurrentDomain.BaseDirectory;
+                while (!Directory.Exists(Path.Combine(dir, "stubs")))
+                    dir = Path.GetDirectoryName(dir.TrimEnd('/'));
+                return Path.Combine(dir, "stubs");
+            }
         }
 
         public void Write(string relativePath, string text)

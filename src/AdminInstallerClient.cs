@@ -86,6 +86,9 @@ namespace UpdateServer
             if (this.Parent == null)
                 return;
             ChangeGoToNext(false);
+            // The thread below calls Invoke, which runs on the thread that made this control's
+            // window: make it now, on this thread (Mono would otherwise run it on the caller).
+            CreateControl();
 
             new Thread(() =>
             {

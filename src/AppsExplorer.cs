@@ -73,7 +73,8 @@ namespace UpdateServer
                     
                     foreach (var s in p.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
                     {
-                        AppIcon ai = new AppIcon(s, externalProcessMode);
+                        // Made on the UI thread, which must own its windows (its menus too, under Mono).
+                        AppIcon ai = (AppIcon)this.Invoke((Func<AppIcon>)(() => new AppIcon(s, externalProcessMode)));
                         appControlsInQue.Add(ai);
                         ai.OnDetailsUpdated += (s2 , e2) =>
                         {

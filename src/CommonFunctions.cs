@@ -123,7 +123,15 @@ namespace UpdateServer
 
         public static string ComputeFileHashString(string path)
         {
-            return BitConverter.ToString(ComputeFileHash(path)).Replace("-", "").ToLower();
+            return HashToString(ComputeFileHash(path));
+        }
+
+        /// <summary>
+        /// A hash as lower-case hex, the form script lines carry.
+        /// </summary>
+        public static string HashToString(byte[] hash)
+        {
+            return BitConverter.ToString(hash).Replace("-", "").ToLower();
         }
 
         public static bool InternalCheckIsWow64()

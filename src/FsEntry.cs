@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.IO.Compression;
 using System.Security.AccessControl;
@@ -46,7 +45,7 @@ namespace UpdateServer
                 if (md5_ != null)
                     return md5_;
                 var hash = Hash;
-                return hash == null ? null : BitConverter.ToString(hash).Replace("-", "").ToLower();
+                return hash == null ? null : CommonFunctions.HashToString(hash);
             }
             set
             {

@@ -49,7 +49,7 @@ namespace UpdateServer
                     lastAnalysis = foo;
                 else
                     lastAnalysis = foo * 0.05 + lastAnalysis * 0.95;
-                analysis = "Approximately " + (int)lastAnalysis + " minutes and " + (int)foo * 100 % 60 / 15 * 15 + " seconds remaining";
+                analysis = "Approximately " + (int)lastAnalysis + " minutes and " + (int)(foo % 1 * 60) / 15 * 15 + " seconds remaining";
             }
             else
             {
@@ -93,8 +93,8 @@ namespace UpdateServer
             new Thread(() =>
             {
                 String projectSumamry = CommonFunctions.getProjectSumamry(InputArgs[Args.ProjectRoot]);
-                int curVesrion = Convert.ToInt16(InputArgs[Args.CurrentVersion]);
-                int max = Convert.ToInt16(InputArgs[Args.LatestVersion]);
+                int curVesrion = Convert.ToInt32(InputArgs[Args.CurrentVersion]);
+                int max = Convert.ToInt32(InputArgs[Args.LatestVersion]);
                 List<String> vSummaries = new List<string>();
                 double instSize = 0;
                 for (int v = max; v >= curVesrion + 1; v--)
@@ -102,7 +102,7 @@ namespace UpdateServer
                     String uSummary = CommonFunctions.getUpdateSummary(InputArgs[Args.ProjectRoot], v);
                     InputArgs.Add(Args.vSummary[v], uSummary);
                     vSummaries.Add(uSummary);
-                    String size = CommonFunctions.getParamFromSummary(uSummary, Args.UpdateSize, "--");
+                    String size = CommonFunctions.getParamFromSummary(uSummary, Args.UpdateSize, "0 MB");
                     size = size.Substring(0,size.IndexOf("MB"));
                     instSize += Convert.ToDouble(size);
                     Invoke(new Action(() =>
@@ -250,6 +250,7 @@ namespace UpdateServer
             }
             catch (Exception ex)
             {
+                socket?.Close();
                 if (startServerIfNotResponding)
                 {
                     try
@@ -272,7 +273,7 @@ namespace UpdateServer
                 }
                 Thread.Sleep(500);
                 if (retries > 0)
-                    return ProcessCom(com, startServerIfNotResponding, retries - 1);
+                    return ProcessCom(com, false, retries - 1); // the server started above is given the retries to come up
                 return "";
             }
 
@@ -395,12 +396,17 @@ namespace UpdateServer
                 }
                 else
                 {
-                    if (status == "ready")
+                    if (status == "Ready")
                     {
                         ProcessCom("end");
-                        MessageBox.Show("There was a problem processing this installation which cannot be solved. The process must abort now.");
-                        statusL.Text = "Installtion failed";
-                        ChangeGoToNext(true);
+                        Invoke(new Action(() =>
+                        {
+                            ((System.Windows.Forms.Timer)sender).Enabled = false;
+                            MessageBox.Show("There was a problem processing this installation which cannot be solved. The process must abort now.");
+                            statusL.Text = "Installtion failed";
+                            ChangeGoToNext(true);
+                        }));
+                        return;
                     }
                     String overAllProg = ProcessCom("overall prog");
                     String stepProg = ProcessCom("step prog");
@@ -411,9 +417,11 @@ namespace UpdateServer
                         {
                             if (statusL.Text == "")
                             {
+                                ((System.Windows.Forms.Timer)sender).Enabled = false;
                                 MessageBox.Show("There was a problem processing this installation which cannot be solved. The process must abort now.");
                                 statusL.Text = "Installtion failed";
                                 ChangeGoToNext(true);
+                                return;
                             }
                             try
                             {

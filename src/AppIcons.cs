@@ -219,6 +219,7 @@ namespace UpdateServer
                     packImageP.Cursor = Cursors.Default;
                 }
             }
+            localInstalledApps?.Close();
         }
 
         private void installB_Click(object sender, EventArgs e)
@@ -264,7 +265,8 @@ namespace UpdateServer
                         Company = CommonFunctions.getParamFromSummary(summary, Args.Company, "--");
                         About = CommonFunctions.getParamFromSummary(summary, Args.About, "--");
                         this.whatsNew = CommonFunctions.getParamFromSummary(summary, Args.WhatsNew, "--");
-                        latestVersion = Convert.ToInt16(CommonFunctions.getParamFromSummary(summary, Args.CurrentVersion, CommonFunctions.getParamFromSummary(summary, Args.Version, "--")));
+                        // No version, or one that is not a number, leaves it unknown (-1).
+                        latestVersion = int.TryParse(CommonFunctions.getParamFromSummary(summary, Args.CurrentVersion, CommonFunctions.getParamFromSummary(summary, Args.Version, "--")), out int version) ? version : -1;
                         //Finish setting Project Details
                         LastUpdated = CommonFunctions.getParamFromSummary(summary, Args.LastUpdated, "--");
 
@@ -300,9 +302,9 @@ namespace UpdateServer
                         //Trigger the OnDetailsUpdated action
                         OnDetailsUpdated?.Invoke(this, new EventArgs());
                     });
-                    if (Path.IsPathRooted(projectRoot))//If the path is local, We don't need delegate garbage
+                    if (Path.IsPathRooted(projectRoot))//If the path is local, we don't wait for a window, but still update a shown one on its own thread
                     {
-                        c.Invoke();
+                        if (InvokeRequired) Invoke(c); else c.Invoke();
                         AllReady.Set();
                         return;
                     }
@@ -315,6 +317,7 @@ namespace UpdateServer
                         Thread.Sleep(30);
                         continue;
                     }
+                    AllReady.Set();
                     break;
                 }
 

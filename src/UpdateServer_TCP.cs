@@ -159,7 +159,7 @@ namespace UpdateServer
             List<Dictionary<string, string>> Files = new List<Dictionary<string, string>>();
             List<Dictionary<string, string>> Updates = new List<Dictionary<string, string>>();
             long totalSize = 0;
-            for (int i = Convert.ToInt16(InputArgs[Args.CurrentVersion]) + 1; i <= Convert.ToInt16(InputArgs[Args.LatestVersion]); i++)
+            for (int i = Convert.ToInt32(InputArgs[Args.CurrentVersion]) + 1; i <= Convert.ToInt32(InputArgs[Args.LatestVersion]); i++)
             {
                 for (int j = 0; j < Convert.ToInt16(CommonFunctions.getParamFromSummary(InputArgs[Args.vSummary[i]], Args.ZipParts, "--")); j++)
                 {

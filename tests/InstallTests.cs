@@ -3,6 +3,9 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
@@ -97,6 +100,14 @@ namespace PackageManager.Tests
             Assert.Equal(2, app.latestVersion);
             Assert.Equal("Demo", app.Title);
             Assert.Equal(project.AppID, app.AppID);
+
+            // A summary with no version leaves it unknown, and the other details still come.
+            Directory.CreateDirectory(Path.Combine(project.InstallRoot, "PackageUpdates"));
+            File.WriteAllText(Path.Combine(project.InstallRoot, "PackageUpdates", "Summary.txt"), "Application Title = Bare\r\n");
+            var bare = new AppIcon(project.InstallRoot, "process");
+            TestProject.WaitFor(() => bare.Enabled, "the details of a summary without a version");
+            Assert.Equal("Bare", bare.Title);
+            Assert.Equal(-1, bare.latestVersion);
         }
 
         [Fact]
@@ -191,6 +202,9 @@ namespace PackageManager.Tests
             var shortcutName = "pm test " + Guid.NewGuid();
             File.AppendAllText(Path.Combine(project.Root, "PackageUpdates", "Release", "UpdateScript.txt"),
                 new MakeDesktopShortcutCommand(new FileItem(Path.Combine(project.Root, "a.txt"), "a.txt"), shortcutName).Serialize() + "\r\n");
+            // Version 2 without its size: the About step counts it as nothing.
+            var script2 = Path.Combine(project.Root, "PackageUpdates", "Update 1", "UpdateScript.txt");
+            File.WriteAllLines(script2, File.ReadAllLines(script2).Where(l => !l.StartsWith(Args.UpdateSize)));
 
             var wizard = new Wizard(project.Root, null);
             wizard.Next();
@@ -210,6 +224,46 @@ namespace PackageManager.Tests
             Assert.Equal(shortcutName + ".lnk", Path.GetFileName(shortcuts.Single()));
             Assert.Contains(Path.Combine(project.InstallRoot, "a.txt"), File.ReadAllText(shortcuts[0]));
             File.Delete(shortcuts[0]);
+        }
+
+        [Fact]
+        public void WizardStopsOnceWhenTheServerStaysReady()
+        {
+            // A server that answers every message with its idle state, as one that never began.
+            var listener = new TcpListener(IPAddress.Loopback, 5095);
+            listener.Start();
+            new Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                        using (var client = listener.AcceptTcpClient())
+                        {
+                            var stream = client.GetStream();
+                            stream.ReadTimeout = 100;
+                            try { while (stream.ReadByte() >= 0) { } } catch (IOException) { }
+                            stream.Write(Encoding.UTF8.GetBytes("Ready"), 0, 5);
+                        }
+                }
+                catch (Exception) { }
+            }) { IsBackground = true }.Start();
+
+            var wizard = new Wizard(project.Root, null);
+            wizard.Next();
+            wizard.Do(() => ((RadioButton)wizard.Find("thisUserRB")).Checked = true);
+            wizard.Next();
+            wizard.SetText("folderTB", project.InstallRoot);
+            wizard.Next();
+
+            Func<Form> message = () => wizard.Do(() => Application.OpenForms.OfType<Form>().FirstOrDefault(f => !(f is Installer)));
+            TestProject.WaitFor(() => message() != null, "the failure message");
+            wizard.Do(() => { message().Close(); return 0; });
+            Thread.Sleep(1000);
+            Assert.Null(message());
+            Assert.Equal("Installtion failed", wizard.Do(() => wizard.Find("statusL").Text));
+            listener.Stop();
+            wizard.Next();
+            Assert.Equal("--", wizard.Finish());
         }
 
         [Fact]

@@ -75,7 +75,7 @@ namespace UpdateServer
                     {
                         // Made on the UI thread, which must own its windows (its menus too, under Mono).
                         AppIcon ai = (AppIcon)this.Invoke((Func<AppIcon>)(() => new AppIcon(s, externalProcessMode)));
-                        appControlsInQue.Add(ai);
+                        this.Invoke((Action)(() => appControlsInQue.Add(ai))); // the timer takes from it on the UI thread
                         ai.OnDetailsUpdated += (s2 , e2) =>
                         {
                             this.Invoke((Action)(() =>
@@ -87,7 +87,7 @@ namespace UpdateServer
                                 }
                             }));
                         };
-                        Apps.Add(ai);
+                        this.Invoke((Action)(() => Apps.Add(ai))); // the search reads it on the UI thread
                     }
                 }
             }).Start();
@@ -133,7 +133,15 @@ namespace UpdateServer
                                 
                             }));
 
-                            wClient.DownloadFile(properties["link"], "tempUpdate.exe");
+                            try
+                            {
+                                wClient.DownloadFile(properties["link"], "tempUpdate.exe");
+                            }
+                            catch (WebException ex)
+                            {
+                                MessageBox.Show("A network problem is preventing this application from starting. Make sure that you have a working internet connection and try again.");
+                                Environment.Exit(1);
+                            }
                             MessageBox.Show("Please be patient while we restart the package explorer to the latest version for you. This might take a couple of seconds.");
                             ProcessStartInfo psi = new ProcessStartInfo("cmd.exe", string.Format("/c {0} & {1} & {2} & {3} ",
                                 "timeout /T 5 /NOBREAK >NUL",

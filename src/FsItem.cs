@@ -81,7 +81,9 @@ namespace UpdateServer
             }
             set
             {
-                System.IO.File.Move(AbsolutePath, System.IO.Path.Combine(this.Parent.AbsolutePath, value));
+                string newPath = System.IO.Path.Combine(this.Parent.AbsolutePath, value);
+                System.IO.File.Move(AbsolutePath, newPath);
+                AbsolutePath = newPath;
             }
         }
         public override long getSize()
@@ -120,7 +122,9 @@ namespace UpdateServer
             }
             set
             {
-                System.IO.Directory.Move(AbsolutePath, System.IO.Path.Combine(System.IO.Path.GetDirectoryName(AbsolutePath.TrimEnd(System.IO.Path.DirectorySeparatorChar, System.IO.Path.AltDirectorySeparatorChar)), value));
+                string newPath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(AbsolutePath.TrimEnd(System.IO.Path.DirectorySeparatorChar, System.IO.Path.AltDirectorySeparatorChar)), value);
+                System.IO.Directory.Move(AbsolutePath, newPath);
+                AbsolutePath = newPath;
             }
         }
         /// <summary>

@@ -55,6 +55,20 @@ namespace PackageManager.Tests
         }
 
         [Fact]
+        public void RenamedEntriesFollowTheirFiles()
+        {
+            var item = new FileItem(Path.Combine(root, "bin", "a.txt")) { Parent = new DirectoryItem(Path.Combine(root, "bin"), "bin") };
+            item.Name = "b.txt";
+            Assert.Equal(5, item.getSize());
+            Assert.Equal(Path.Combine("bin", "b.txt"), item.RelativePath);
+
+            var folder = new DirectoryItem(Path.Combine(root, "bin"), null);
+            folder.Name = "lib";
+            Assert.Equal("lib", folder.Name);
+            Assert.Equal(5, folder.getSize());
+        }
+
+        [Fact]
         public void ParseRefusesAWrongHashAndAPathOutsideTheRoot()
         {
             Assert.Throws<Exception>(() => UpdateScript.Parse("copy 00000000000000000000000000000000 " + Path.Combine("bin", "a.txt"), root));

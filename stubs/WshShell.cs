@@ -25,6 +25,12 @@ namespace IWshRuntimeLibrary
         public string TargetPath { get; set; }
         public string WorkingDirectory { get; set; }
 
+        // The interface's placeholders for the COM members not used here.
+        void IWshShortcut._VtblGap1_2() { }
+        void IWshShortcut._VtblGap2_5() { }
+        void IWshShortcut._VtblGap3_2() { }
+        void IWshShortcut._VtblGap4_1() { }
+
         public void Save()
         {
             Directory.CreateDirectory(Path.GetDirectoryName(FullName));

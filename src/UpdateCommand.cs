@@ -374,6 +374,7 @@ namespace UpdateServer
                         foo.WaitForExit();
                 }
                 catch {}
+                foo.Dispose();
             }
         }
 
@@ -412,7 +413,7 @@ namespace UpdateServer
             // is overwritten.
             if (!Directory.Exists(Path.GetDirectoryName(Path.Combine(targetRoot, Target.RelativePath))))
                 Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(targetRoot, Target.RelativePath)));
-            File.Copy(Path.Combine(sourceRoot, Target.RelativePath), Path.Combine(targetRoot, Target.RelativePath),true);
+            System.IO.File.Copy(Path.Combine(sourceRoot, Target.RelativePath), Path.Combine(targetRoot, Target.RelativePath),true);
         }
         public override bool ActionIsSameTo(UpdateCommand targetCommand)
         {

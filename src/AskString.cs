@@ -20,11 +20,13 @@ namespace UpdateServer
 
         public static string Ask()
         {
-            AskString a = new AskString();
-            if (a.ShowDialog() == DialogResult.OK)
-                return a.String;
-            else
-                return null;
+            using (AskString a = new AskString())
+            {
+                if (a.ShowDialog() == DialogResult.OK)
+                    return a.String;
+                else
+                    return null;
+            }
         }
     }
 }

@@ -33,7 +33,7 @@ namespace UpdateServer
             {
                 new Thread(() => 
                 {
-                    System.IO.FileStream fs = new System.IO.FileStream(address, System.IO.FileMode.Open);
+                    System.IO.FileStream fs = new System.IO.FileStream(address, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                     System.IO.MemoryStream ms = new System.IO.MemoryStream();
                     long ln = fs.Length;
                     while (true)

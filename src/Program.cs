@@ -166,7 +166,8 @@ namespace UpdateServer
 
             byte[] objDLL = (byte[])rm.GetObject(name); // note that your dll at the resource folder
 
-            return System.Reflection.Assembly.Load(objDLL);
+            // An assembly that is not embedded is left to the runtime's own probing.
+            return objDLL == null ? null : System.Reflection.Assembly.Load(objDLL);
         }
     }
 }

@@ -304,7 +304,8 @@ namespace UpdateServer
                     });
                     if (Path.IsPathRooted(projectRoot))//If the path is local, we don't wait for a window, but still update a shown one on its own thread
                     {
-                        if (InvokeRequired) Invoke(c); else c.Invoke();
+                        // Without a window (Setup.exe and Uninstall.exe refresh twice at once) the refreshes take turns.
+                        if (InvokeRequired) Invoke(c); else lock (AllReady) c.Invoke();
                         AllReady.Set();
                         return;
                     }

@@ -92,7 +92,7 @@ namespace UpdateServer
 
             new Thread(() =>
             {
-                String projectSumamry = CommonFunctions.getProjectSumamry(InputArgs[Args.ProjectRoot]);
+                String projectSummary = CommonFunctions.getProjectSummary(InputArgs[Args.ProjectRoot]);
                 int curVesrion = Convert.ToInt32(InputArgs[Args.CurrentVersion]);
                 int max = Convert.ToInt32(InputArgs[Args.LatestVersion]);
                 List<String> vSummaries = new List<string>();

@@ -245,7 +245,7 @@ namespace UpdateServer
                 string summary = "";
                 try
                 {
-                    summary = CommonFunctions.getProjectSumamry(projectRoot);
+                    summary = CommonFunctions.getProjectSummary(projectRoot);
                 }
                 catch
                 {

@@ -70,7 +70,7 @@ namespace UpdateServer
         /// <summary>
         /// The text of PackageUpdates/Summary.txt, or "" when there is none.
         /// </summary>
-        public static string getProjectSumamry(string projectRoot)
+        public static string getProjectSummary(string projectRoot)
         {
             try
             {

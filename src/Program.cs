@@ -58,7 +58,7 @@ namespace UpdateServer
                 {
                     CommonFunctions.checkIfWeCanWrite(args);
                     args["mode"] = "installer";
-                    args["searchkey"] = CommonFunctions.getParamFromSummary(CommonFunctions.getProjectSumamry(args["projectroot"]), Args.AppID, Nouns.Unknown);
+                    args["searchkey"] = CommonFunctions.getParamFromSummary(CommonFunctions.getProjectSummary(args["projectroot"]), Args.AppID, Nouns.Unknown);
                     if (args["searchkey"] == Nouns.Unknown)
                     {
                         // With no AppID in the summary, the second word of the file name becomes

@@ -23,7 +23,7 @@ namespace UpdateServer
             this.projectRoot = Path.GetFullPath(projectRoot).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
             Text = "Update Creator - " + this.projectRoot;
 
-            string summary = CommonFunctions.getProjectSumamry(this.projectRoot);
+            string summary = CommonFunctions.getProjectSummary(this.projectRoot);
             titleTB.Text = CommonFunctions.getParamFromSummary(summary, Args.ApplicationTitle, "");
             companyTB.Text = CommonFunctions.getParamFromSummary(summary, Args.Company, "");
             aboutTB.Text = CommonFunctions.getParamFromSummary(summary, Args.About, "");

@@ -276,7 +276,7 @@ namespace PackageManager.Tests
 
             Assert.Equal("Installation finished successfully", wizard.Finish());
             Assert.True(File.Exists(Path.Combine(project.InstallRoot, Nouns.SetupDotExe_Name)));
-            Assert.Equal(project.AppID, CommonFunctions.getParamFromSummary(CommonFunctions.getProjectSumamry(project.InstallRoot), Args.AppID, "--"));
+            Assert.Equal(project.AppID, CommonFunctions.getParamFromSummary(CommonFunctions.getProjectSummary(project.InstallRoot), Args.AppID, "--"));
             Assert.Equal(CommonFunctions.getUpdateSummary(project.Root, 2), CommonFunctions.getUpdateSummary(project.InstallRoot, 2));
             Assert.True(File.Exists(CommonFunctions.getUpdatePackageUri(project.InstallRoot, 2, 0)));
         }

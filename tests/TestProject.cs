@@ -60,7 +60,7 @@ namespace PackageManager.Tests
 
         public string Summary
         {
-            get { return CommonFunctions.getProjectSumamry(Root); }
+            get { return CommonFunctions.getProjectSummary(Root); }
         }
 
         public string AppID

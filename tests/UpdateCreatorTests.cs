@@ -44,7 +44,7 @@ namespace PackageManager.Tests
             string c = write(Path.Combine("bin", "c.txt"), "gamma");
             Assert.True(publish("second\r\nline"));
 
-            string summary = CommonFunctions.getProjectSumamry(root);
+            string summary = CommonFunctions.getProjectSummary(root);
             Assert.Equal("2", CommonFunctions.getParamFromSummary(summary, Args.CurrentVersion, "--"));
 
             string v2 = Path.Combine(root, "PackageUpdates", "Update 1");

@@ -14,16 +14,16 @@ namespace UpdateServer
     static class Program
     {
         [STAThread]
-        static void Main(string[] _args_)
+        static void Main(string[] commandLine)
         {
-            Main2(_args_);
+            Run(commandLine);
         }
 
         /// <summary>
         /// Main only forwards here, so the resolver is registered before this method's own
         /// references are loaded.
         /// </summary>
-        static void Main2(string[] _args_)
+        static void Run(string[] commandLine)
         {
             AppDomain.CurrentDomain.AssemblyResolve += CurrentDomain_AssemblyResolve;
             // Adds TLS 1.2 and 1.1 to TLS 1.0 for outgoing connections.
@@ -33,9 +33,9 @@ namespace UpdateServer
 
             // Arguments are read as key/value pairs, e.g. "mode server" gives args["mode"] =
             // "server". An odd count throws on the last index, and a repeated key throws in Add.
-            for (int i = 0; i < _args_.Length; i += 2)
+            for (int i = 0; i < commandLine.Length; i += 2)
             {
-                args.Add(_args_[i], _args_[i + 1]);
+                args.Add(commandLine[i], commandLine[i + 1]);
             }
 
             // These two are always overwritten, so the command line cannot set them.

@@ -35,7 +35,6 @@ namespace UpdateServer
                 {
                     System.IO.FileStream fs = new System.IO.FileStream(address, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                     System.IO.MemoryStream ms = new System.IO.MemoryStream();
-                    long ln = fs.Length;
                     while (true)
                     {
                         byte[] b = new byte[1024 * 1024];

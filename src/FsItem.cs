@@ -48,7 +48,7 @@ namespace UpdateServer
     }
     public class FileItem : FSEntry
     {
-        long _size_ = -1;
+        long size = -1;
 
         public FileItem(string file)
         {
@@ -88,9 +88,9 @@ namespace UpdateServer
         }
         public override long getSize()
         {
-            if (_size_ == -1)
-                _size_ = new System.IO.FileInfo(AbsolutePath).Length;
-            return _size_;
+            if (size == -1)
+                size = new System.IO.FileInfo(AbsolutePath).Length;
+            return size;
         }
     }
     public class DirectoryItem : FSEntry

@@ -23,73 +23,73 @@ namespace UpdateServer
         /// </summary>
         internal static UpdateCommand Parse(string line, string rootDir)
         {
-            var catg = line.Split(new char[] { ' ', '=' }, 2, StringSplitOptions.RemoveEmptyEntries);
+            var fields = line.Split(new char[] { ' ', '=' }, 2, StringSplitOptions.RemoveEmptyEntries);
             // The wrapped line is parsed with the same rules. If it is unrecognised, the whole
             // suppress line is dropped.
-            if (catg[0].ToLower() == "suppress")
+            if (fields[0].ToLower() == "suppress")
             {
-                var t = Parse(catg[1], rootDir);
+                var t = Parse(fields[1], rootDir);
                 if (t == null) return null;
                 return new SuppressCommand(t);
             }
-            else if (catg[0].ToLower() == "rmdir")
-                return new DeleteDirectoryCommand(new DirectoryItem(CombineWithinRoot(rootDir, catg[1]), catg[1]));
-            else if (catg[0].ToLower() == "rmfile")
+            else if (fields[0].ToLower() == "rmdir")
+                return new DeleteDirectoryCommand(new DirectoryItem(CombineWithinRoot(rootDir, fields[1]), fields[1]));
+            else if (fields[0].ToLower() == "rmfile")
             {
                 // Splitting into at most three parts keeps spaces inside the path: keyword, MD5,
                 // then the rest as the path.
-                catg = line.Split(new char[] { ' ', '=' }, 3, StringSplitOptions.RemoveEmptyEntries);
-                var item = new FileItem(CombineWithinRoot(rootDir, catg[2]), catg[2]);
-                item.MD5 = catg[1];
+                fields = line.Split(new char[] { ' ', '=' }, 3, StringSplitOptions.RemoveEmptyEntries);
+                var item = new FileItem(CombineWithinRoot(rootDir, fields[2]), fields[2]);
+                item.MD5 = fields[1];
                 return new DeleteFileCommand(item);
             }
-            else if (catg[0].ToLower() == "dshortcut")
+            else if (fields[0].ToLower() == "dshortcut")
             {
                 // The four fields are keyword, MD5, name and path. Spaces and '=' inside the name
                 // are stored as the Nouns tokens so the name stays one field, and ToString encodes
                 // them the same way.
-                catg = line.Split(new char[] { ' ', '=' }, 4, StringSplitOptions.RemoveEmptyEntries);
-                var item = new FileItem(CombineWithinRoot(rootDir, catg[3]), catg[3]);
-                item.MD5 = catg[1];
-                return new MakeDesktopShortcutCommand(item, catg[2].Replace(Nouns.Equal, "=").Replace(Nouns.Space, " "));
+                fields = line.Split(new char[] { ' ', '=' }, 4, StringSplitOptions.RemoveEmptyEntries);
+                var item = new FileItem(CombineWithinRoot(rootDir, fields[3]), fields[3]);
+                item.MD5 = fields[1];
+                return new MakeDesktopShortcutCommand(item, fields[2].Replace(Nouns.Equal, "=").Replace(Nouns.Space, " "));
             }
-            else if (catg[0].ToLower() == "copy")
+            else if (fields[0].ToLower() == "copy")
             {
-                // The first split left the rest of the line as catg[1]. Here it becomes MD5 and
+                // The first split left the rest of the line as fields[1]. Here it becomes MD5 and
                 // path.
-                catg = catg[1].Split(new char[] { ' ', '=' }, 2, StringSplitOptions.RemoveEmptyEntries);
-                var item = new FileItem(CombineWithinRoot(rootDir, catg[1]), catg[1]);
+                fields = fields[1].Split(new char[] { ' ', '=' }, 2, StringSplitOptions.RemoveEmptyEntries);
+                var item = new FileItem(CombineWithinRoot(rootDir, fields[1]), fields[1]);
                 // The MD5 written in the line must equal item.MD5, or the whole script fails to
                 // parse.
-                if (item.MD5 != catg[0]) throw new Exception("Mismatching MD5");
+                if (item.MD5 != fields[0]) throw new Exception("Mismatching MD5");
                 return new UpdateOrCopyCommand(item);
             }
-            else if (catg[0].ToLower().StartsWith("execute"))
+            else if (fields[0].ToLower().StartsWith("execute"))
             {
                 // StartsWith lets any keyword beginning with "execute" through. The five fields
                 // are type, platform, admin or user, MD5, then the path or URL.
-                catg = catg[1].Split(new char[] { ' ', '=' }, 5, StringSplitOptions.RemoveEmptyEntries);
+                fields = fields[1].Split(new char[] { ' ', '=' }, 5, StringSplitOptions.RemoveEmptyEntries);
                 FSEntry item = null;
-                if (catg[3] == "URL") item = new URLItem(catg[4]);
-                else item = new FileItem(CombineWithinRoot(rootDir, catg[4]), catg[4]);
+                if (fields[3] == "URL") item = new URLItem(fields[4]);
+                else item = new FileItem(CombineWithinRoot(rootDir, fields[4]), fields[4]);
 
-                item.MD5 = catg[3];
+                item.MD5 = fields[3];
                 // Anything other than "admin" runs as the user. An unknown type becomes Default
                 // and an unknown platform becomes x86.
                 return new ExecuteFileCommand(item,
-                    catg[2].ToLower() == "admin",
-                    catg[0].ToLower() == "open" ? ExecuteFileCommand.ExeType.Open :
-                    catg[0].ToLower() == "installation" ? ExecuteFileCommand.ExeType.Installation :
-                    catg[0].ToLower() == "url" ? ExecuteFileCommand.ExeType.URL :
+                    fields[2].ToLower() == "admin",
+                    fields[0].ToLower() == "open" ? ExecuteFileCommand.ExeType.Open :
+                    fields[0].ToLower() == "installation" ? ExecuteFileCommand.ExeType.Installation :
+                    fields[0].ToLower() == "url" ? ExecuteFileCommand.ExeType.URL :
                     ExecuteFileCommand.ExeType.Default,
-                    catg[1].ToLower() == "any" ? ExecuteFileCommand.Platform.Any :
-                    catg[1].ToLower() == "x64" ? ExecuteFileCommand.Platform.x64 :
+                    fields[1].ToLower() == "any" ? ExecuteFileCommand.Platform.Any :
+                    fields[1].ToLower() == "x64" ? ExecuteFileCommand.Platform.x64 :
                     ExecuteFileCommand.Platform.x86);
             }
-            else if (catg[0].ToLower() == "mkdir")
-                return new MakeDirectoryCommand(new DirectoryItem(CombineWithinRoot(rootDir, catg[1]), catg[1]));
-            else if (catg[0].ToLower() == "version")
-                return new VersionSetCommand(int.Parse(catg[1]));
+            else if (fields[0].ToLower() == "mkdir")
+                return new MakeDirectoryCommand(new DirectoryItem(CombineWithinRoot(rootDir, fields[1]), fields[1]));
+            else if (fields[0].ToLower() == "version")
+                return new VersionSetCommand(int.Parse(fields[1]));
             else
             {
                 return null;
@@ -245,7 +245,6 @@ namespace UpdateServer
         /// </summary>
         private string CreateShortcut(string target)
         {
-            object shDesktop = (object)"Desktop";
             WshShell shell = new WshShell();
             var shortcutAddress = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Desktop),
                     ShortcutName + ".lnk");
@@ -358,23 +357,23 @@ namespace UpdateServer
                 if (PlatformType == Platform.x86)
                     if (CommonFunctions.InternalCheckIsWow64()) return;
 
-                Process foo = new Process();
-                foo.StartInfo = new ProcessStartInfo(Path.Combine(targetRoot, Target.RelativePath));
+                Process process = new Process();
+                process.StartInfo = new ProcessStartInfo(Path.Combine(targetRoot, Target.RelativePath));
                 // Shell execute is required for the "runas" verb, which asks for elevation.
-                foo.StartInfo.UseShellExecute = true;
+                process.StartInfo.UseShellExecute = true;
                 if (RunAsAdmin)
-                    foo.StartInfo.Verb = "runas";
+                    process.StartInfo.Verb = "runas";
                 try
                 {
-                    foo.Start();
+                    process.Start();
                     // Only installations block, so later commands see what they installed. Any
                     // start failure, such as a declined elevation prompt, is swallowed and the
                     // update goes on.
                     if (ExecutionType == ExeType.Installation)
-                        foo.WaitForExit();
+                        process.WaitForExit();
                 }
                 catch {}
-                foo.Dispose();
+                process.Dispose();
             }
         }
 

@@ -20,8 +20,8 @@ namespace UpdateServer
             }
             else//current user registry
             {
-                var hklm = Registry.CurrentUser;
-                hklm.DeleteSubKeyTree(@"Software\RENROTOR UpdateServer\" + AppID);
+                var hkcu = Registry.CurrentUser;
+                hkcu.DeleteSubKeyTree(@"Software\RENROTOR UpdateServer\" + AppID);
             }
             //Delete Shortcuts
             if (File.Exists(Path.Combine(installationRoot, @"PackageUpdates\Shortcuts.txt")))

@@ -28,7 +28,6 @@ namespace UpdateServer
         public void Run()
         {
             Socket serverSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-            serverSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
             serverSocket.Bind(new IPEndPoint(IPAddress.Loopback, 5095));
 
             var streamClientMre = new ManualResetEvent(false);
@@ -78,10 +77,10 @@ namespace UpdateServer
                         }
                     }
                     string str = new UTF8Encoding().GetString(receivedBytes.ToArray());
-                    string repbck = ProcessCom(str);
+                    string reply = ProcessCom(str);
                     try
                     {
-                        clientSocket.Send(new UTF8Encoding().GetBytes(repbck));
+                        clientSocket.Send(new UTF8Encoding().GetBytes(reply));
                         clientSocket.Close();
                     }
                     catch
@@ -120,11 +119,11 @@ namespace UpdateServer
             else if (com.StartsWith("begin"))
             {
                 InputArgs = new Dictionary<string, string>();
-                var ssgd = com.Split(new[] {' '}, 2)[1].Split(new[] {Nouns.Comma}, StringSplitOptions.RemoveEmptyEntries);
-                foreach (var t in ssgd)
+                var pairs = com.Split(new[] {' '}, 2)[1].Split(new[] {Nouns.Comma}, StringSplitOptions.RemoveEmptyEntries);
+                foreach (var t in pairs)
                 {
-                    var dquk = t.Split(new[] {Nouns.Equal}, StringSplitOptions.None);
-                    InputArgs.Add(dquk[0], dquk[1]);
+                    var keyValue = t.Split(new[] {Nouns.Equal}, StringSplitOptions.None);
+                    InputArgs.Add(keyValue[0], keyValue[1]);
                 }
                 Status = "Starting the installation...";
                 OverAllProg = "--";
@@ -189,11 +188,6 @@ namespace UpdateServer
                 }
             }
             ServicePointManager.DefaultConnectionLimit = Files.Count;
-            try
-            {
-                ServicePointManager.DefaultConnectionLimit = Files.Count;
-            }
-            catch { }
 
             List<ManualResetEvent> collectiveMre = new List<ManualResetEvent>();
             var totalBytesDownloaded = new Dictionary<FileDownloaderAndCopier, long>();
@@ -288,7 +282,7 @@ namespace UpdateServer
                     zp.Dispose();
                 }
                 Status = "Copying files and applying updates";
-                var failedCommands = "";
+                var deferredCommands = "";
 
                 var usps = new List<UpdateScript>();//Update Scripts
                 {//Parsing Scripts
@@ -328,12 +322,12 @@ namespace UpdateServer
                                 udc.ExecuteUpdate(Path.GetDirectoryName(fil["target"]), InputArgs[Args.InstallationRoot]);
                             else
                             {
-                                failedCommands += udc + Nouns.LineBreak;//Any commands that result in an installation are surpressed and pushed for execution after the application has been installed.
+                                deferredCommands += udc + Nouns.LineBreak;//Any commands that result in an installation are surpressed and pushed for execution after the application has been installed.
                             }
                         }
                         else if (udc is MakeDesktopShortcutCommand)
                         { //All Dektop Shortcut commands are aggregated and executed after the installation is complete.
-                            failedCommands += udc + Nouns.LineBreak;
+                            deferredCommands += udc + Nouns.LineBreak;
                         }
                         else
                             udc.ExecuteUpdate(Path.GetDirectoryName(fil["target"]), InputArgs[Args.InstallationRoot]);
@@ -341,17 +335,17 @@ namespace UpdateServer
                         StepProg = Math.Round(j / (double)us.Commands.Count * 100, 0).ToString();
                     }
                     //Update Version Summary.txt file
-                    InputArgs[Args.ExecutionComs] = failedCommands;
-                    var sw = Path.Combine(InputArgs[Args.InstallationRoot], @"PackageUpdates\Summary.txt");
-                    File.WriteAllText(sw, "");
-                    File.AppendAllText(sw, Args.ApplicationTitle + " = " + InputArgs[Args.ApplicationTitle] + "\r\n");
-                    File.AppendAllText(sw, Args.AppID + " = " + InputArgs[Args.AppID] + "\r\n");
-                    File.AppendAllText(sw, Args.About + " = " + InputArgs[Args.About] + "\r\n");
-                    File.AppendAllText(sw, Args.Company + " = " + InputArgs[Args.Company] + "\r\n");
-                    File.AppendAllText(sw, Args.CurrentVersion + " = " + CommonFunctions.getParamFromSummary(fil["update script"], "version", "--") + "\r\n");
-                    File.AppendAllText(sw, Args.WhatsNew + " = " + CommonFunctions.getParamFromSummary(fil["update script"], Args.WhatsNew, "--") + "\r\n");
-                    File.AppendAllText(sw, Args.PublishedOn + " = " + CommonFunctions.getParamFromSummary(fil["update script"], "Published on", "--") + "\r\n");
-                    File.AppendAllText(sw, Args.LastUpdated + " = " + CommonFunctions.getParamFromSummary(fil["update script"], "Published on", "--") + "\r\n");
+                    InputArgs[Args.ExecutionComs] = deferredCommands;
+                    var summaryPath = Path.Combine(InputArgs[Args.InstallationRoot], @"PackageUpdates\Summary.txt");
+                    File.WriteAllText(summaryPath, "");
+                    File.AppendAllText(summaryPath, Args.ApplicationTitle + " = " + InputArgs[Args.ApplicationTitle] + "\r\n");
+                    File.AppendAllText(summaryPath, Args.AppID + " = " + InputArgs[Args.AppID] + "\r\n");
+                    File.AppendAllText(summaryPath, Args.About + " = " + InputArgs[Args.About] + "\r\n");
+                    File.AppendAllText(summaryPath, Args.Company + " = " + InputArgs[Args.Company] + "\r\n");
+                    File.AppendAllText(summaryPath, Args.CurrentVersion + " = " + CommonFunctions.getParamFromSummary(fil["update script"], "version", "--") + "\r\n");
+                    File.AppendAllText(summaryPath, Args.WhatsNew + " = " + CommonFunctions.getParamFromSummary(fil["update script"], Args.WhatsNew, "--") + "\r\n");
+                    File.AppendAllText(summaryPath, Args.PublishedOn + " = " + CommonFunctions.getParamFromSummary(fil["update script"], "Published on", "--") + "\r\n");
+                    File.AppendAllText(summaryPath, Args.LastUpdated + " = " + CommonFunctions.getParamFromSummary(fil["update script"], "Published on", "--") + "\r\n");
 
                     //Try to copy the UpdateServer/Uninstaller to the installation folder
                     try
@@ -380,10 +374,10 @@ namespace UpdateServer
                         }
                         else//installing only for the current user
                         {
-                            var hklm = Registry.CurrentUser;
-                            var software = hklm.OpenSubKey(@"Software\RENROTOR UpdateServer\" + InputArgs[Args.AppID], true);
+                            var hkcu = Registry.CurrentUser;
+                            var software = hkcu.OpenSubKey(@"Software\RENROTOR UpdateServer\" + InputArgs[Args.AppID], true);
                             if (software == null)
-                                software = hklm.CreateSubKey(@"Software\RENROTOR UpdateServer\" + InputArgs[Args.AppID], RegistryKeyPermissionCheck.ReadWriteSubTree);
+                                software = hkcu.CreateSubKey(@"Software\RENROTOR UpdateServer\" + InputArgs[Args.AppID], RegistryKeyPermissionCheck.ReadWriteSubTree);
                             software.SetValue("Path", InputArgs[Args.InstallationRoot]);
                             software.Close();
                         }
@@ -438,7 +432,6 @@ namespace UpdateServer
             regKey.SetValue("DisplayVersion", version);
             regKey.SetValue("InstallDate", DateTime.Now.ToString("yyyyMMdd"));
             regKey.SetValue("UninstallString", uninstaller);
-            var readKey = regKey.GetValue("DisplayName");
             regKey.Close();
         }
     }

@@ -42,14 +42,14 @@ namespace UpdateServer
             double ips = pc / ts.TotalSeconds;
             double totalLeft1 = left / ips;
             double totalLeft2 = (DateTime.Now - startTime).TotalSeconds / progress * left;
-            double foo = ((totalLeft1 + totalLeft2) / 2 / 60);
-            if (!(ips > 50) && !(Double.IsNaN(foo) || Double.IsInfinity(foo)) && left >= 1 && progress != 0)
+            double minutesLeft = ((totalLeft1 + totalLeft2) / 2 / 60);
+            if (!(ips > 50) && !(Double.IsNaN(minutesLeft) || Double.IsInfinity(minutesLeft)) && left >= 1 && progress != 0)
             {
                 if (Double.IsNaN(lastAnalysis))
-                    lastAnalysis = foo;
+                    lastAnalysis = minutesLeft;
                 else
-                    lastAnalysis = foo * 0.05 + lastAnalysis * 0.95;
-                analysis = "Approximately " + (int)lastAnalysis + " minutes and " + (int)(foo % 1 * 60) / 15 * 15 + " seconds remaining";
+                    lastAnalysis = minutesLeft * 0.05 + lastAnalysis * 0.95;
+                analysis = "Approximately " + (int)lastAnalysis + " minutes and " + (int)(minutesLeft % 1 * 60) / 15 * 15 + " seconds remaining";
             }
             else
             {
@@ -93,11 +93,11 @@ namespace UpdateServer
             new Thread(() =>
             {
                 String projectSummary = CommonFunctions.getProjectSummary(InputArgs[Args.ProjectRoot]);
-                int curVesrion = Convert.ToInt32(InputArgs[Args.CurrentVersion]);
+                int curVersion = Convert.ToInt32(InputArgs[Args.CurrentVersion]);
                 int max = Convert.ToInt32(InputArgs[Args.LatestVersion]);
                 List<String> vSummaries = new List<string>();
                 double instSize = 0;
-                for (int v = max; v >= curVesrion + 1; v--)
+                for (int v = max; v >= curVersion + 1; v--)
                 {
                     String uSummary = CommonFunctions.getUpdateSummary(InputArgs[Args.ProjectRoot], v);
                     InputArgs.Add(Args.vSummary[v], uSummary);
@@ -113,11 +113,11 @@ namespace UpdateServer
                         whatsNewB.Text += "\r\n------------------------------------\r\n\r\n";
                     }));
                 }
-                if (curVesrion >= max)
+                if (curVersion >= max)
                 {
                     Invoke(new Action(() =>
                     {
-                        if (curVesrion > 0)
+                        if (curVersion > 0)
                             whatsNewB.Text = "It seems like the latest version of this package is already installed";
                         else
                             whatsNewB.Text = "Error: No installation data was found for this installation";
@@ -243,8 +243,7 @@ namespace UpdateServer
             Socket socket = null;
             try
             {
-                IPAddress ipAdd = new IPAddress(new Byte[] { 127, 0, 0, 1 });
-                IPEndPoint remoteEP = new IPEndPoint(ipAdd, 5095);
+                IPEndPoint remoteEP = new IPEndPoint(IPAddress.Loopback, 5095);
                 socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
                 socket.Connect(remoteEP);
             }
@@ -269,7 +268,7 @@ namespace UpdateServer
                             process.Start();
                         }
                     }
-                    catch { };
+                    catch { }
                 }
                 Thread.Sleep(500);
                 if (retries > 0)
@@ -380,8 +379,8 @@ namespace UpdateServer
                             String[] coms = status.Split(new[] { ' ' }, 2)[1].Split(new []{Nouns.Comma},StringSplitOptions.RemoveEmptyEntries);
                             foreach(String com in coms)
                             {
-                                String[] temp = com.Split(new []{Nouns.Equal},StringSplitOptions.None);
-                                received.Add(temp[0], temp[1]);
+                                String[] keyValue = com.Split(new []{Nouns.Equal},StringSplitOptions.None);
+                                received.Add(keyValue[0], keyValue[1]);
                             }
                             foreach(String key in received.Keys)
                             {
@@ -439,7 +438,7 @@ namespace UpdateServer
                             }
                             catch
                             {
-                                stepProgPB.Style = ProgressBarStyle.Marquee; ;
+                                stepProgPB.Style = ProgressBarStyle.Marquee;
                             }
                             timeRemainingL.Text = timeRemaining;
                             try

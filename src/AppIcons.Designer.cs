@@ -38,7 +38,7 @@ namespace UpdateServer
             this.packImageP = new System.Windows.Forms.Panel();
             this.label4 = new System.Windows.Forms.Label();
             this.publisherL = new System.Windows.Forms.Label();
-            this.titleCB = new System.Windows.Forms.Label();
+            this.titleL = new System.Windows.Forms.Label();
             this.statusPB = new System.Windows.Forms.ProgressBar();
             this.label5 = new System.Windows.Forms.Label();
             this.aboutL = new System.Windows.Forms.TextBox();
@@ -150,15 +150,15 @@ namespace UpdateServer
             this.publisherL.TabIndex = 1;
             this.publisherL.Text = "--";
             // 
-            // titleCB
+            // titleL
             // 
-            this.titleCB.AutoSize = true;
-            this.titleCB.Font = new System.Drawing.Font("Microsoft Sans Serif", 15.75F);
-            this.titleCB.Location = new System.Drawing.Point(10, 7);
-            this.titleCB.Name = "titleCB";
-            this.titleCB.Size = new System.Drawing.Size(26, 25);
-            this.titleCB.TabIndex = 4;
-            this.titleCB.Text = "--";
+            this.titleL.AutoSize = true;
+            this.titleL.Font = new System.Drawing.Font("Microsoft Sans Serif", 15.75F);
+            this.titleL.Location = new System.Drawing.Point(10, 7);
+            this.titleL.Name = "titleL";
+            this.titleL.Size = new System.Drawing.Size(26, 25);
+            this.titleL.TabIndex = 4;
+            this.titleL.Text = "--";
             // 
             // statusPB
             // 
@@ -275,7 +275,7 @@ namespace UpdateServer
             this.Controls.Add(this.aboutL);
             this.Controls.Add(this.statusPB);
             this.Controls.Add(this.installB);
-            this.Controls.Add(this.titleCB);
+            this.Controls.Add(this.titleL);
             this.Controls.Add(this.packImageP);
             this.Controls.Add(this.whatsNewB);
             this.Controls.Add(this.lastUpdatedL);

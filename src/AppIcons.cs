@@ -39,7 +39,7 @@ namespace UpdateServer
         private Panel packImageP;
         private Label label4;
         private Label publisherL;
-        private Label titleCB;
+        private Label titleL;
         private Button installB;
         private ProgressBar statusPB;
         private Label label5;
@@ -256,7 +256,7 @@ namespace UpdateServer
                 while (true)
                 {
                     Image img = CommonFunctions.getIcon(projectRoot);
-                    var c = new Action(() =>
+                    var applyDetails = new Action(() =>
                     {
                         if (ProjectSummary == "") return;
                         Icon = img;
@@ -286,7 +286,7 @@ namespace UpdateServer
 
                             packImageP.BackgroundImage = img;
                             statusPB.Visible = false;
-                            titleCB.Text = Title;
+                            titleL.Text = Title;
                             publisherL.Text = Company;
                             versionL.Text = latestVersion.ToString();
                             lastUpdatedL.Text = LastUpdated;
@@ -305,13 +305,13 @@ namespace UpdateServer
                     if (Path.IsPathRooted(projectRoot))//If the path is local, we don't wait for a window, but still update a shown one on its own thread
                     {
                         // Without a window (Setup.exe and Uninstall.exe refresh twice at once) the refreshes take turns.
-                        if (InvokeRequired) Invoke(c); else lock (AllReady) c.Invoke();
+                        if (InvokeRequired) Invoke(applyDetails); else lock (AllReady) applyDetails.Invoke();
                         AllReady.Set();
                         return;
                     }
                     try
                     {
-                        Invoke(c);
+                        Invoke(applyDetails);
                     }
                     catch
                     {

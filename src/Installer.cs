@@ -8,7 +8,7 @@ namespace UpdateServer
 {
     /// <summary>
     /// Borderless wizard form that shows the package's details and steps through the install pages.
-    /// Only Close2 can close it.
+    /// Only CloseWizard can close it.
     /// </summary>
     public class Installer : Form
     {
@@ -26,7 +26,7 @@ namespace UpdateServer
         private Point lastLocation;
         public Control PackageExplorerForm;
         /// <summary>
-        /// Only Close2 sets this, so FormClosing cancels every other close request, including
+        /// Only CloseWizard sets this, so FormClosing cancels every other close request, including
         /// Alt+F4.
         /// </summary>
         bool canExit = false;
@@ -37,7 +37,7 @@ namespace UpdateServer
         private IContainer components = null;
         private Button exitB;
         private Label label1;
-        private Label titleCB;
+        private Label titleL;
         private Panel packImageP;
         private Label lastUpdatedL;
         private Label label3;
@@ -84,7 +84,7 @@ namespace UpdateServer
             mouseDown = false;
         }
 
-        private void Close2()
+        private void CloseWizard()
         {
             canExit = true;
             Close();
@@ -122,7 +122,7 @@ namespace UpdateServer
 
             packImageP.BackgroundImage = app.Icon;
 
-            titleCB.Text = app.Title;
+            titleL.Text = app.Title;
             versionL.Text = app.latestVersion.ToString();
             publisherL.Text = app.Company;
             lastUpdatedL.Text = app.LastUpdated;
@@ -205,11 +205,11 @@ namespace UpdateServer
                 "Confirmation", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == System.Windows.Forms.DialogResult.Yes)
                 {
                     currentStep.Abort();
-                    Close2();
+                    CloseWizard();
                 }
             }
             else
-                Close2();
+                CloseWizard();
             
         }
 
@@ -231,18 +231,16 @@ namespace UpdateServer
             if (nextB.Text == "Finish")
             {
                 currentStep.Abort();
-                Close2();
+                CloseWizard();
             }
             else
             {
-                WizardStep _StepTmp = nextStep;
-
                 wizardContainerP.Controls.Clear();
 
-                wizardContainerP.Controls.Add(_StepTmp);
+                wizardContainerP.Controls.Add(nextStep);
 
-                previousB.Enabled = _StepTmp.CanGoBack;
-                nextB.Enabled = _StepTmp.CanForward;
+                previousB.Enabled = nextStep.CanGoBack;
+                nextB.Enabled = nextStep.CanForward;
 
                 // Only one step back is remembered. Steps run in list order, so this is always the
                 // list predecessor.
@@ -266,14 +264,12 @@ namespace UpdateServer
         {
             // Going back always leaves the last step, so the label reverts to Next.
             nextB.Text = "Next";
-            WizardStep _StepTmp = previousStep;
-
             wizardContainerP.Controls.Clear();
 
-            wizardContainerP.Controls.Add(_StepTmp);
+            wizardContainerP.Controls.Add(previousStep);
 
-            previousB.Enabled = _StepTmp.CanGoBack;
-            nextB.Enabled = _StepTmp.CanForward;
+            previousB.Enabled = previousStep.CanGoBack;
+            nextB.Enabled = previousStep.CanForward;
 
             nextStep = currentStep;
             currentStep = previousStep;
@@ -305,7 +301,7 @@ namespace UpdateServer
             ComponentResourceManager resources = new ComponentResourceManager(typeof(Installer));
             this.exitB = new Button();
             this.label1 = new Label();
-            this.titleCB = new Label();
+            this.titleL = new Label();
             this.packImageP = new Panel();
             this.lastUpdatedL = new Label();
             this.label3 = new Label();
@@ -341,15 +337,15 @@ namespace UpdateServer
             this.label1.TabIndex = 10;
             this.label1.Text = "install";
             // 
-            // titleCB
+            // titleL
             // 
-            this.titleCB.AutoSize = true;
-            this.titleCB.Font = new Font("Microsoft Sans Serif", 15.75F);
-            this.titleCB.Location = new Point(171, 15);
-            this.titleCB.Name = "titleCB";
-            this.titleCB.Size = new Size(26, 25);
-            this.titleCB.TabIndex = 22;
-            this.titleCB.Text = "--";
+            this.titleL.AutoSize = true;
+            this.titleL.Font = new Font("Microsoft Sans Serif", 15.75F);
+            this.titleL.Location = new Point(171, 15);
+            this.titleL.Name = "titleL";
+            this.titleL.Size = new Size(26, 25);
+            this.titleL.TabIndex = 22;
+            this.titleL.Text = "--";
             // 
             // packImageP
             // 
@@ -479,7 +475,7 @@ namespace UpdateServer
             this.ClientSize = new Size(742, 459);
             this.Controls.Add(this.aboutL);
             this.Controls.Add(this.wizardContainerP);
-            this.Controls.Add(this.titleCB);
+            this.Controls.Add(this.titleL);
             this.Controls.Add(this.packImageP);
             this.Controls.Add(this.previousB);
             this.Controls.Add(this.nextB);

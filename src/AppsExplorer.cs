@@ -60,10 +60,10 @@ namespace UpdateServer
                 using (WebClient wc = new WebClient())
                 {
                     ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls;
-                    string p = "";
+                    string projects = "";
                     try
                     {
-                        p = wc.DownloadString(uri);
+                        projects = wc.DownloadString(uri);
                     }
                     catch (WebException ex)
                     {
@@ -71,7 +71,7 @@ namespace UpdateServer
                         Environment.Exit(1);
                     }
                     
-                    foreach (var s in p.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
+                    foreach (var s in projects.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
                     {
                         // Made on the UI thread, which must own its windows (its menus too, under Mono).
                         AppIcon ai = (AppIcon)this.Invoke((Func<AppIcon>)(() => new AppIcon(s, externalProcessMode)));
@@ -100,14 +100,14 @@ namespace UpdateServer
             statusL.Text = "Checking for updates...";
             new System.Threading.Thread(() =>
             {
-                string l1 = "https://updates.example/PackageManager/Summary.txt";
+                string summaryUri = "https://updates.example/PackageManager/Summary.txt";
                 using (System.Net.WebClient wClient = new System.Net.WebClient())
                 {
                     System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls;
                     string summary = "";
                     try
                     {
-                        summary = wClient.DownloadString(l1);
+                        summary = wClient.DownloadString(summaryUri);
                     }
                     catch (WebException ex)
                     {
